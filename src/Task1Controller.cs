@@ -181,10 +181,6 @@ public class Task1Controller : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Destroying the LineRenderer means the trail is gone and Start is not called again to
-    /// recreate it.
-    /// </summary>
     void BackToMainMenu()
     {
         // Останавливаем симуляцию
@@ -197,12 +193,11 @@ public class Task1Controller : MonoBehaviour
         // Сбрасываем направление стрелки
         simulationObject.transform.rotation = Quaternion.Euler(0f, 270f, 0f); // Стрелка влево
 
-        // Очищаем линии и удаляем LineRenderer
+        // Очищаем линии и след LineRenderer
         positions.Clear();
         if (lineRenderer != null)
         {
-            Destroy(lineRenderer);
-            lineRenderer = null;
+            lineRenderer.positionCount = 0;
         }
 
         // Возвращаем объект в исходное положение

@@ -220,12 +220,11 @@ public class Task2Controller : MonoBehaviour
         simulationObject.transform.position = Vector3.zero;
         simulationObject.transform.rotation = Quaternion.Euler(0f, 270f, 0f);
 
-        // Очищаем линии и удаляем LineRenderer
+        // Очищаем линии и след LineRenderer
         positions.Clear();
         if (lineRenderer != null)
         {
-            Destroy(lineRenderer);
-            lineRenderer = null;
+            lineRenderer.positionCount = 0;
         }
     }
 }

@@ -6,16 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Object
-    {
-        public static void Destroy(Object obj)
-        {
-            Component component = (Component)obj;
-            component.gameObject.components.Remove(component);
-        }
-    }
-
-    public class Component : Object
+    public class Component
     {
         public GameObject gameObject { get; internal set; }
 
@@ -49,11 +40,11 @@ namespace UnityEngine
         }
     }
 
-    public class GameObject : Object
+    public class GameObject
     {
         private static readonly List<GameObject> objects = new List<GameObject>();
 
-        internal readonly List<Component> components = new List<Component>();
+        private readonly List<Component> components = new List<Component>();
         private bool active = true;
         public string name;
         public Transform transform { get; }

@@ -74,6 +74,19 @@ public class JobTests
     }
 
     [Fact]
+    public void EachTaskRunsAgainAfterBack()
+    {
+        Run("click Task1Button", "type Task1T2 1", "click Task1Start", "wait 2", "click Task1Back", "click Task1Button",
+            "click Task1Start");
+        Assert.Contains("Симуляция завершена.", Program.Execute("wait 2"));
+
+        Run("click Task2Button", "type Task2T1 0", "type Task2T2 1", "type Task2T3 0", "type Task2A 0", "type Task2B 0",
+            "type Task2C 0", "type Task2D 0", "click Task2Start", "wait 2", "click Task2Back", "click Task2Button",
+            "click Task2Start");
+        Assert.Contains("Симуляция завершена.", Program.Execute("wait 2"));
+    }
+
+    [Fact]
     public void CameraMovesTowardsTheBodyPlusOffset()
     {
         Run("click Task1Button", "type Task1T2 5", "click Task1Start", "wait 1");
