@@ -117,6 +117,7 @@ public class Task2Controller : MonoBehaviour
         lineRenderer.endColor = Color.magenta;
 
         outputText.text = "Симуляция запущена!";
+        stopButton.interactable = true; // Активируем кнопку Stop
     }
 
     /// <summary>

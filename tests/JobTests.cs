@@ -74,6 +74,17 @@ public class JobTests
     }
 
     [Fact]
+    public void Task2StopStopsTheRunAfterAnEndedOne()
+    {
+        Run("click Task2Button", "type Task2T1 0", "type Task2T2 2", "type Task2T3 1", "type Task2A 1", "type Task2B 0",
+            "type Task2C 1", "type Task2D 0", "click Task2Start", "wait 3", "click Task2Start", "wait 1");
+        Assert.Contains("Симуляция остановлена.", Program.Execute("click Task2Stop"));
+        Vector3 stopped = Program.body.position;
+        Program.Execute("wait 1");
+        Assert.Equal(stopped, Program.body.position);
+    }
+
+    [Fact]
     public void EachTaskRunsAgainAfterBack()
     {
         Run("click Task1Button", "type Task1T2 1", "click Task1Start", "wait 2", "click Task1Back", "click Task1Button",
