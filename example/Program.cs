@@ -104,8 +104,7 @@ public static class Program
         }
         else if (GameObject.Find(words.Length > 1 ? words[1] : "") is GameObject target)
         {
-            Button button = target.GetComponent<Button>();
-            if (words[0] == "click" && button != null && button.interactable)
+            if (words[0] == "click" && target.GetComponent<Button>() is Button button && button.interactable)
             {
                 button.onClick.Invoke();
             }
