@@ -24,6 +24,7 @@ public class Task2Controller : MonoBehaviour
     private bool simulationRunning = false;
     private float currentTime = 0f;
     private Vector2 velocity = Vector2.zero; // Скорость в 2D (по Ох и Оу)
+    private Vector2 velocityAtT3 = Vector2.zero; // Скорость в момент t3
     private Vector2 position2D = Vector2.zero; // Смещение в 2D
     private float pathLength = 0f; // Пройденный путь
     private LineRenderer lineRenderer;
@@ -100,6 +101,7 @@ public class Task2Controller : MonoBehaviour
         simulationRunning = true;
         currentTime = 0f;
         velocity = Vector2.zero;
+        velocityAtT3 = Vector2.zero;
         // Vector3 to Vector2 drops Z, so the motion plane is at the object's starting X and Y.
         position2D = initialPosition;
         pathLength = 0f; // Сбрасываем пройденный путь
@@ -143,16 +145,16 @@ public class Task2Controller : MonoBehaviour
         // Если время превышает t2, завершаем симуляцию
         if (currentTime >= t2)
         {
-            // Рассчитываем финальную скорость и ускорение
-            float currentAccelerationX = A + B * (currentTime - t1);
-            float currentAccelerationY = C + D * (currentTime - t1);
+            // Рассчитываем ускорение в момент t3
+            float currentAccelerationX = A + B * (t3 - t1);
+            float currentAccelerationY = C + D * (t3 - t1);
             Vector2 totalAcceleration = new Vector2(currentAccelerationX, currentAccelerationY);
 
             // Выводим финальный отчет
             outputText.text =
                 $"\nСимуляция завершена.\nПройденный путь: {pathLength:F2} м\n" +
-                $"t3 = {currentTime:F2} с\nСкорость: {velocity.magnitude:F2} м/с\n" +
-                $"(vₓ = {velocity.x:F2}, v_y = {velocity.y:F2})\n" +
+                $"t3 = {t3:F2} с\nСкорость: {velocityAtT3.magnitude:F2} м/с\n" +
+                $"(vₓ = {velocityAtT3.x:F2}, v_y = {velocityAtT3.y:F2})\n" +
                 $"Ускорение: {totalAcceleration.magnitude:F2} м/с²\n" +
                 $"(aₓ = {currentAccelerationX:F2}, a_y = {currentAccelerationY:F2})";
             // Setting the flag directly skips StopSimulation, so no "stopped" line is added to the
@@ -178,6 +180,12 @@ public class Task2Controller : MonoBehaviour
 
         // Обновляем скорость
         velocity += acceleration * deltaTime;
+
+        // Запоминаем скорость в момент t3
+        if (currentTime <= t3)
+        {
+            velocityAtT3 = velocity;
+        }
 
         // Обновляем позицию в 2D
         Vector2 deltaPosition = velocity * deltaTime;

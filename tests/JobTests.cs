@@ -61,7 +61,7 @@ public class JobTests
     public void Task2ChecksItsInputAndReportsTheRun()
     {
         Assert.Contains("Ошибка ввода параметров!", Run("click Task2Button", "type Task2T1 1", "type Task2T2 1",
-            "type Task2T3 1", "type Task2A 1", "type Task2B 0", "type Task2C 1", "type Task2D x", "click Task2Start"));
+            "type Task2T3 1", "type Task2A 1", "type Task2B 1", "type Task2C 1", "type Task2D x", "click Task2Start"));
         Program.Execute("type Task2D 0");
         Assert.Contains("t2 должно быть больше t1!", Program.Execute("click Task2Start"));
 
@@ -69,8 +69,10 @@ public class JobTests
         Program.Execute("type Task2T2 2");
         Program.Execute("click Task2Start");
         string report = Program.Execute("wait 3");
-        Assert.Contains("Пройденный путь: 2.8", report);
-        Assert.Contains("(vₓ = 2.00, v_y = 2.00)", report);
+        Assert.Contains("Пройденный путь: 3.9", report);
+        Assert.Contains("t3 = 1.00 с", report);
+        Assert.Contains("(vₓ = 1.51, v_y = 1.00)", report);
+        Assert.Contains("(aₓ = 2.00, a_y = 1.00)", report);
     }
 
     [Fact]
