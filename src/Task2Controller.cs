@@ -146,9 +146,9 @@ public class Task2Controller : MonoBehaviour
         if (currentTime >= t2)
         {
             // Рассчитываем ускорение в момент t3
-            float currentAccelerationX = A + B * (t3 - t1);
-            float currentAccelerationY = C + D * (t3 - t1);
-            Vector2 totalAcceleration = new Vector2(currentAccelerationX, currentAccelerationY);
+            float accelerationAtT3X = A + B * (t3 - t1);
+            float accelerationAtT3Y = C + D * (t3 - t1);
+            Vector2 totalAcceleration = new Vector2(accelerationAtT3X, accelerationAtT3Y);
 
             // Выводим финальный отчет
             outputText.text =
@@ -156,7 +156,7 @@ public class Task2Controller : MonoBehaviour
                 $"t3 = {t3:F2} с\nСкорость: {velocityAtT3.magnitude:F2} м/с\n" +
                 $"(vₓ = {velocityAtT3.x:F2}, v_y = {velocityAtT3.y:F2})\n" +
                 $"Ускорение: {totalAcceleration.magnitude:F2} м/с²\n" +
-                $"(aₓ = {currentAccelerationX:F2}, a_y = {currentAccelerationY:F2})";
+                $"(aₓ = {accelerationAtT3X:F2}, a_y = {accelerationAtT3Y:F2})";
             // Setting the flag directly skips StopSimulation, so no "stopped" line is added to the
             // report.
             simulationRunning = false;
